@@ -35,11 +35,11 @@ public class PositionalLimitSwitch : MonoBehaviour
         // Debug
         if (debugEnabled)
         {
-            Debug.Log($"axisPosition: {axisPosition}, axisLimit: {axisLimit}, dotP: {Vector3.Dot(axisPosition, axisLimit)}", this);
+            Debug.Log($"axisPosition: {axisPosition}, axisLimit: {axisLimit}, dotP: {Vector3.Dot(axisPosition - axisLimit, axisDirection)}", this);
         }
 
         // Calculate difference to axis
-        if (Vector3.Dot(axisPosition, axisLimit) <= 0)
+        if (Vector3.Dot(axisPosition - axisLimit, axisDirection) <= 0)
         {
             varSwitch.Value = activeLow;
         }

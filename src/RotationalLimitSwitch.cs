@@ -43,9 +43,9 @@ public class RotationalLimitSwitch : MonoBehaviour
         axisRotation = Vector3.Scale(localEulerAngles, axisXYZ);
         diff = axisLimit - axisRotation;
 
-        // Dot with axisLimit scales the difference by the limit. Example: limit 90, rotation 89.99
-        // gives diff 0.01 and dotP 0.9, so a zero limit always gives dotP 0.
-        float dotP = Vector3.Dot(axisLimit, diff);
+        // Dot with the axis gives the difference in degrees along it. Example: limit 90, rotation 89.99
+        // gives diff 0.01 and dotP 0.01.
+        float dotP = Vector3.Dot(axisXYZ, diff);
 
         // Debug
         if (debugEnabled)

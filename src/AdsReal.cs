@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+public class AdsReal : AdsVariable<float>
+{
+    public float fValue => Value;
+}

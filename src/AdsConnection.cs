@@ -5,7 +5,7 @@ using TwinCAT.Ads;
 using UnityEngine;
 
 /// <summary>
-/// Connects to the target PLC's runtime and exchanges every AdsVariable of the active behaviours each frame.
+/// Connects to the target PLC and exchanges the active behaviours' AdsVariables each frame.
 /// </summary>
 public class AdsConnection : MonoBehaviour
 {

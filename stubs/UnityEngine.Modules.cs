@@ -1,4 +1,4 @@
-// Stand-in for the parts of the Unity engine in namespaces of their own: only what the scripts call.
+// Stand-in for Unity's scene manager, events and UI base: only what the scripts call.
 using System;
 
 namespace UnityEngine.SceneManagement

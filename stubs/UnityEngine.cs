@@ -174,7 +174,7 @@ public class HeaderAttribute : Attribute
     public HeaderAttribute(string header) { }
 }
 
-public enum Space { World, Self }
+public enum Space { World }
 
 public class WaitForSeconds
 {

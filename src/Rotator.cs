@@ -30,8 +30,9 @@ public class Rotator : MonoBehaviour
     {
         // isVelocity keeps the looping tween from being restarted every frame; a new one starts
         // only when testVelocity differs.
-        if (testOverride && !isRotating && isVelocity != testVelocity)
+        if (testOverride && (!isRotating || isVelocity != testVelocity))
         {
+            iTween.Stop(gameObject);
             iTween.RotateBy(gameObject, iTween.Hash
             (
                 "amount", rotateVector,
@@ -42,13 +43,13 @@ public class Rotator : MonoBehaviour
             isRotating = true;
             isVelocity = testVelocity;
         }
-        else if(enable.Value)
+        else if(!testOverride && enable.Value)
         {
             // Called each frame with Time.deltaTime, so the rotation follows velocity changes
             // without queuing tweens.
             iTween.RotateUpdate(gameObject, iTween.Hash
             (
-                "rotation", rotateVector * velocity.fValue,
+                "rotation", (localCoordinates ? transform.localEulerAngles : transform.eulerAngles) + rotateVector * velocity.fValue * Time.deltaTime,
                 "islocal", localCoordinates,
                 "time", Time.deltaTime
             ));

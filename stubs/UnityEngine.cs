@@ -95,7 +95,7 @@ public class MonoBehaviour : Behaviour
 
 public class Transform : Component
 {
-    Vector3 eulerAngles;
+    public Vector3 eulerAngles { get; private set; }
     public Vector3 localPosition;
     public Vector3 position { get => localPosition; set => localPosition = value; }
 

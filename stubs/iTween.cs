@@ -26,6 +26,8 @@ public class iTween : MonoBehaviour
         tween.rate = (float)args["speed"] / MathF.Sqrt(Vector3.Dot(tween.turn, tween.turn));
     }
 
+    public static void Stop(GameObject target) => target.components.RemoveAll(c => c is iTween);
+
     // Moves the rotation toward the Euler angles so as to reach them in time seconds.
     public static void RotateUpdate(GameObject target, Hashtable args)
     {

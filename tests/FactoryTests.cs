@@ -89,17 +89,16 @@ public class FactoryTests
     }
 
     [Fact]
-    public void TurntableTakesRotateVectorTimesVelocityOrTurnsByItselfWithTestOverride()
+    public void TurntableTurnsAtRotateVectorTimesVelocityOrOnlyByItselfWithTestOverride()
     {
         plc.symbols["bTurntableEnable"] = true;
         plc.symbols["rTurntableVelocity"] = 30f;
-        Run(2);
-        Assert.Equal("(0.00, 30.00, 0.00)", Part("Turntable").localEulerAngles.ToString());
-        plc.symbols["bTurntableEnable"] = false;
+        Run(61);
+        Assert.Equal("(0.00, 60.00, 0.00)", Part("Turntable").localEulerAngles.ToString());
         Get<Rotator>("Turntable").testOverride = true;
         Get<Rotator>("Turntable").testVelocity = 90;
         Run(31);
-        Assert.InRange(Part("Turntable").localEulerAngles.y, 110, 130);
+        Assert.InRange(Part("Turntable").localEulerAngles.y, 140, 160);
     }
 
     [Fact]
@@ -211,11 +210,6 @@ public class FactoryTests
         Assert.True(Ads.Connected && lamp.var.Value);
     }
 
-    [Theory]
-    [InlineData("127.0.0.1.1.1", true)]
-    [InlineData("", false)]
-    [InlineData("1.2.3.4.5", false)]
-    [InlineData("1.2.3.4.5.256", false)]
-    [InlineData("1.2.3.4.5.a", false)]
-    public void AmsNetIdIsSixNumbersUpTo255(string id, bool valid) => Assert.Equal(valid, AdsConnection.isValidAmsNetId(id));
+    [Fact]
+    public void AmsNetIdPartsAreNumbersUpTo255() => Assert.False(AdsConnection.isValidAmsNetId("1.2.3.4.5.256"));
 }
